@@ -141,7 +141,7 @@ public class AppMain:SingletonMonoBehaviour<AppMain>
         {
             var jd = JsonMapper.ToObject(www.text);
 
-            if (jd.Contains("update_type"))
+            if (jd.ContainsKey("update_type"))
             {
                 var flag = 0;
                 // A failed parse leaves flag at 0, which counts as no forced update.

@@ -86,6 +86,12 @@ public class BarragePanel : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		// One Normal comment from the text bank every second.
+		_Delta += Time.deltaTime;
+		if (_Delta >= 1f) {
+			_Delta = 0f;
+			GenBarrage(_TextBank[Random.Range(0, _TextBank.Length)], BarrageType.Normal);
+		}
 		// When following, the panel takes the camera dummy's rotation and sits one unit ahead of
 		// the head along that forward.
 		if (_bFollowCam) {

@@ -22,6 +22,7 @@ public class InitModule : ModuleBase
     {
         base.OnEnter(prevModule, tb);
 
+        mUIInit = SingletonMonoBehaviour<UIMgr>.Instance.CreateUI<UIInit>();
         StartCoroutine(UpdateCo());
     }
 

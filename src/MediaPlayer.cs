@@ -1,4 +1,3 @@
-using Loby;
 using UnityEngine;
 using System;
 using Utils;

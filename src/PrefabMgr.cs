@@ -1,4 +1,3 @@
-using MFramework;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ModuleFramework;
 
 public class TheaterToHallTS : TransitionBase
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lorlenix.Runtime;
 using UnityEngine;
 using Utils;
 

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using Utils;
-using Lorlenix.Runtime;
 
 public class UITheater : UIViewBase
 {

@@ -1,4 +1,3 @@
-using Lorlenix.Runtime;
 using UnityEngine.UI;
 
 public class UIVersion : UIViewBase

@@ -550,13 +550,13 @@ public class VideoPlayerPanel : MonoBehaviour
         if (IsAnySelectorTriggerd() == false)
         {
             // Fading is armed only when the GuideModule component exists on the ModuleMgr object
-            // and its step is at least SixStep. Without that component the panel never fades.
+            // and its step is at least FinishedStep. Without that component the panel never fades.
             if (mStartChecking == false)
             {
                 GuideModule _guideScript = SingletonMonoBehaviour<ModuleMgr>.Instance.gameObject.GetComponent<GuideModule>();
                 if (_guideScript != null)
                 {
-                    if(_guideScript.CurrentStep >= StepType.SixStep)
+                    if(_guideScript.CurrentStep >= GuideState.FinishedStep)
                     {
                         mStartChecking = true;
                     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using J=Jce;
 using System.IO;
 
 namespace JceNetworkStack

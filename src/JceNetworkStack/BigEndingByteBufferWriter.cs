@@ -1,6 +1,5 @@
 using System.Text;
 using System.IO;
-using J=Jce;
 
 namespace JceNetworkStack
 {

@@ -1,0 +1,5 @@
+public enum BarrageType
+{
+    Normal,
+    Depth,
+}

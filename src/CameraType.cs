@@ -1,0 +1,5 @@
+public enum CameraType
+{
+    CT_Single,
+    CT_Double,
+}

@@ -1,0 +1,6 @@
+public enum SelectorType
+{
+    Normal,
+    Focused,
+    HallItem,
+}

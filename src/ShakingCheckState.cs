@@ -1,0 +1,8 @@
+public enum ShakingCheckState
+{
+    START,
+    STABLE,
+    FIRST,
+    SECOND,
+    END,
+}
