@@ -49,10 +49,10 @@ public class UIHall : UIViewBase
         mSingleEye.OnSelectedEvent += OnSingleEyeSelected;
         mSingleEye.OnUnSelectedEvent += OnSingleEyeUnSelected;
 
-        // Both mode buttons start hidden. The colliders are set half a second later, after the
+        // Both mode buttons are shown. The colliders are set half a second later, after the
         // button's own start-up has run.
-        mEyes.gameObject.SetActive(false);
-        mSingleEye.gameObject.SetActive(false);
+        mEyes.gameObject.SetActive(true);
+        mSingleEye.gameObject.SetActive(true);
         StartCoroutine("DelayEnableCollider");
     }
 

@@ -69,7 +69,7 @@ public class VideoPlayerPanel : MonoBehaviour
     {
         SingletonMonoBehaviour<PrefabMgr>.Instance.mGameObjTheater.MVideoPlayerPanel = this;
         mUnLockBtn.SetActive(false);
-        mLockBtn.SetActive(false);
+        mLockBtn.SetActive(true);
         mPlayBtn.SetActive(false);
         mBuffering.SetActive(false);
         mLockBtn.GetComponent<SelectableBase>().OnActivatedEvent += OnClickLockBtn;
