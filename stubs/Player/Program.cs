@@ -2,7 +2,6 @@
 // takes one typed command from standard input whenever it is not busy with one.
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Threading;
 using UnityEngine;
 
@@ -15,62 +14,49 @@ namespace Player
         public static int Main(string[] args)
         {
             string scene = "Main";
-            Simulation.PlayerPrefsPath = Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.txt");
+            // PlayerPrefs are kept in PlayerPrefs.txt in the current folder unless --prefs names a file.
             for (int i = 0; i < args.Length; i += 2)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
-                if (value == null || (args[i] != "--scene" && args[i] != "--proxy" && args[i] != "--prefs"))
+                switch (value == null ? "" : args[i])
                 {
-                    Console.Error.WriteLine(Usage);
-                    return 2;
+                    case "--scene":
+                        scene = value;
+                        break;
+                    case "--proxy":
+                        Simulation.WwwProxy = value;
+                        break;
+                    case "--prefs":
+                        Simulation.PlayerPrefsPath = value;
+                        break;
+                    default:
+                        Console.Error.WriteLine(Usage);
+                        return 2;
                 }
-                if (args[i] == "--scene")
-                {
-                    scene = value;
-                }
-                else if (args[i] == "--proxy")
-                {
-                    Simulation.WwwProxy = value;
-                }
-                else
-                {
-                    Simulation.PlayerPrefsPath = Path.GetFullPath(value);
-                }
-            }
-            if (!File.Exists(Path.Combine(AppContext.BaseDirectory, "Scenes", scene + ".scene")))
-            {
-                Console.Error.WriteLine("no scene " + scene + "; " + Usage);
-                return 2;
             }
 
-            ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
-            bool ended = false;
+            BlockingCollection<string> lines = new BlockingCollection<string>();
             Thread reader = new Thread(() =>
             {
                 string line;
                 while ((line = Console.ReadLine()) != null)
                 {
-                    lines.Enqueue(line);
+                    lines.Add(line);
                 }
-                Volatile.Write(ref ended, true);
+                lines.CompleteAdding();
             });
             reader.IsBackground = true;
 
             Session session = new Session(true);
             session.Start(scene);
             reader.Start();
-            while (!session.Quit)
+            // Ends on quit, or once standard input has ended and every line has run.
+            while (!session.Quit && !lines.IsCompleted)
             {
-                // Read before looking at the queue: once the reader has ended, an empty queue stays empty.
-                bool done = Volatile.Read(ref ended);
                 string command;
-                if (lines.TryDequeue(out command))
+                if (lines.TryTake(out command))
                 {
                     session.Execute(command);
-                }
-                else if (done)
-                {
-                    break;
                 }
                 else
                 {

@@ -1,10 +1,9 @@
-// Stand-in for the Unity player: one run of a scene, driven by typed commands in place of the headset
-// and the phone (head pose, head shake, back key, touch drag, ctrl+mouse, network, launch intent, GUI
-// buttons, waiting, and a look at what is on screen). Tests drive it too.
+// Stand-in for the Unity player: one run of a scene, driven by typed commands in place of the headset and
+// the phone (head pose and shake, keys, touch, network, launch intent, GUI buttons, waits, screen). Tests use it.
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +14,7 @@ namespace Player
         public const string Help = "commands: look <object> | look <yaw> <pitch> | shake | back | drag <dx> <dy> | "
             + "roll <x> | net none|wifi|carrier | intent <data> | press <button text> | wait <seconds> | show | quit";
 
+        private const string SingleEye = "single-eye mode: the head does not follow the pose; drag turns the view";
         private const float FrameTime = 1f / 60;
 
         private readonly bool realTime;
@@ -39,18 +39,11 @@ namespace Player
             Simulation.LoadScene(Path.Combine(AppContext.BaseDirectory, "Scenes", sceneName + ".scene"));
         }
 
-        /// <summary>
-        /// Runs one frame (at 60 fps in real time) and prints the GUI labels when they changed.
-        /// </summary>
+        // One frame (60 fps in real time); prints the GUI labels when they changed.
         public void Frame()
         {
             Simulation.Run(FrameTime, realTime, FrameTime);
-            StringBuilder sb = new StringBuilder();
-            foreach (GuiLabel label in Simulation.Labels)
-            {
-                sb.Append("GUI ").Append(label.Text).Append(' ').Append(Hex(label.Color)).Append('\n');
-            }
-            string labels = sb.ToString();
+            string labels = string.Concat(Simulation.Labels.Select(l => "GUI " + l.Text + " " + Hex(l.Color) + "\n"));
             if (labels != lastLabels)
             {
                 Console.Write(labels.Length > 0 ? labels : "GUI (none)\n");
@@ -67,9 +60,7 @@ namespace Player
             }
         }
 
-        /// <summary>
-        /// Runs one typed command; returns false once the session is to end.
-        /// </summary>
+        // Runs one typed command; returns false once the session is to end.
         public bool Execute(string line)
         {
             line = line.Trim();
@@ -79,44 +70,28 @@ namespace Player
                 return !Quit;
             }
             string rest = line.Substring(words[0].Length).Trim();
-            float yaw, pitch;
             try
             {
                 switch (words[0])
                 {
                     case "look":
-                        if (words.Length == 3 && TryNumber(words[1], out yaw) && TryNumber(words[2], out pitch))
-                        {
-                            SingleEyeNote();
-                            Cardboard.SDK.HeadPose.Set(Vector3.zero, Quaternion.Euler(pitch, yaw, 0));
-                            Frame();
-                        }
-                        else if (rest.Length > 0)
-                        {
-                            LookAt(rest);
-                        }
-                        else
-                        {
-                            Console.WriteLine(Help);
-                        }
+                        Look(words, rest);
                         break;
                     case "shake":
                         Shake();
                         break;
                     case "back":
                         Simulation.KeyUp(KeyCode.Escape);
-                        Frame();
                         break;
                     case "drag":
                         Simulation.TouchMove(new Vector2(Number(words[1]), Number(words[2])));
-                        Frame();
                         break;
                     case "roll":
                         Simulation.SetKey(KeyCode.LeftControl, true);
                         Simulation.SetAxis("Mouse X", Number(words[1]));
                         Frame();
                         Simulation.SetKey(KeyCode.LeftControl, false);
-                        break;
+                        return !Quit;
                     case "net":
                         Simulation.Reachability = words[1] == "none" ? NetworkReachability.NotReachable
                             : words[1] == "wifi" ? NetworkReachability.ReachableViaLocalAreaNetwork
@@ -128,7 +103,6 @@ namespace Player
                         break;
                     case "press":
                         Simulation.PressButton(rest);
-                        Frame();
                         break;
                     case "wait":
                         Frames(Number(words[1]));
@@ -140,8 +114,12 @@ namespace Player
                         quit = true;
                         break;
                     default:
-                        Console.WriteLine(Help);
-                        break;
+                        throw new FormatException();
+                }
+                // These hand their input to the next frame.
+                if (words[0] == "back" || words[0] == "drag" || words[0] == "press")
+                {
+                    Frame();
                 }
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -151,47 +129,37 @@ namespace Player
             return !Quit;
         }
 
-        /// <summary>
-        /// Turns the head to the centre of the named active object through the raw head pose, undoing
-        /// the head's parent rotation and the yaw-only re-centre rotation that CardboardHead applies.
-        /// </summary>
-        private void LookAt(string name)
+        private void Look(string[] words, string rest)
         {
-            Cardboard sdk = Cardboard.SDK;
-            if (!sdk.VRModeEnabled)
+            float yaw, pitch;
+            if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out yaw)
+                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out pitch))
             {
                 SingleEyeNote();
+                Cardboard.SDK.HeadPose.Set(Vector3.zero, Quaternion.Euler(pitch, yaw, 0));
+                Frame();
                 return;
             }
-            GameObject target = null;
-            foreach (GameObject o in Simulation.AllObjects)
+            Cardboard sdk = Cardboard.SDK;
+            GameObject target = Simulation.AllObjects.FirstOrDefault(o => o.activeInHierarchy && o.name == rest);
+            if (!sdk.VRModeEnabled || target == null)
             {
-                if (o.activeInHierarchy && o.name == name)
-                {
-                    target = o;
-                    break;
-                }
-            }
-            if (target == null)
-            {
-                Console.WriteLine("no active object named " + name);
+                Console.WriteLine(!sdk.VRModeEnabled ? SingleEye : rest.Length == 0 ? Help : "no active object named " + rest);
                 return;
             }
+            // The head's local rotation is offset * raw pose, offset a yaw-only re-centre rotation.
             Transform head = UnityEngine.Object.FindObjectOfType<CardboardHead>().transform;
             Quaternion desired = Quaternion.LookRotation(target.transform.position - head.position);
-            Quaternion parent = head.parent != null ? head.parent.rotation : Quaternion.identity;
-            Quaternion local = Quaternion.Inverse(parent) * desired;
+            Quaternion local = Quaternion.Inverse(head.parent != null ? head.parent.rotation : Quaternion.identity) * desired;
             Quaternion offset = head.localRotation * Quaternion.Inverse(sdk.HeadPose.Orientation);
             sdk.HeadPose.Set(Vector3.zero, Quaternion.Inverse(offset) * local);
             Frame();
         }
 
-        /// <summary>
-        /// Swings the head 40 degrees sideways and back, each pose held 0.15 s, as PoseRecognizer counts
-        /// it (a rise over 30 degrees, then a fall over 30, twice). Swings downwards when 40 more degrees
-        /// would wrap localEulerAngles.y past 360. Like a person, it shakes up to twice more when the app
-        /// did not notice (its 2 s counter may clear mid-shake), then holds still 0.3 s.
-        /// </summary>
+        // Swings the head 40 degrees sideways and back twice, each pose held 0.15 s, which PoseRecognizer counts
+        // (a rise over 30 degrees, then a fall over 30, twice); downwards when localEulerAngles.y would wrap
+        // past 360. Like a person, it swings up to twice more if the app did not notice (its 2 s counter may
+        // clear mid-shake), then holds still 0.3 s.
         private void Shake()
         {
             SingleEyeNote();
@@ -224,12 +192,8 @@ namespace Player
 
         private void Show()
         {
-            foreach (GameObject o in Simulation.AllObjects)
+            foreach (GameObject o in Simulation.AllObjects.Where(g => g.activeInHierarchy))
             {
-                if (!o.activeInHierarchy)
-                {
-                    continue;
-                }
                 Text text = o.GetComponent<Text>();
                 if (text != null)
                 {
@@ -246,13 +210,8 @@ namespace Player
         {
             if (!Cardboard.SDK.VRModeEnabled)
             {
-                Console.WriteLine("single-eye mode: the head does not follow the pose; drag turns the view");
+                Console.WriteLine(SingleEye);
             }
-        }
-
-        private static bool TryNumber(string s, out float value)
-        {
-            return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         private static float Number(string s)
@@ -262,13 +221,8 @@ namespace Player
 
         private static string Hex(Color c)
         {
-            return string.Format("#{0:X2}{1:X2}{2:X2}{3}", Byte(c.r), Byte(c.g), Byte(c.b),
-                c.a < 1 ? Byte(c.a).ToString("X2") : "");
-        }
-
-        private static int Byte(float v)
-        {
-            return Mathf.RoundToInt(Mathf.Clamp01(v) * 255);
+            Func<float, string> hex = v => Mathf.RoundToInt(Mathf.Clamp01(v) * 255).ToString("X2");
+            return "#" + hex(c.r) + hex(c.g) + hex(c.b) + (c.a < 1 ? hex(c.a) : "");
         }
     }
 }
