@@ -39,7 +39,7 @@ namespace UnityEngine
 
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static string PlayerPrefsPath = "PlayerPrefs.txt";
-        public static string WwwProxy = Environment.GetEnvironmentVariable("WWW_PROXY");
+        public static string WwwProxy = Environment.GetEnvironmentVariable("WWW_PROXY") ?? "http://127.0.0.1:18080";
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static bool QuitRequested { get; internal set; }
