@@ -7,7 +7,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -33,7 +32,7 @@ namespace UnityEngine
                 {
                     open.Pop();
                 }
-                List<string> tokens = Tokenize(text);
+                List<string> tokens = Split(text, ' ');
                 if (tokens[0] == "GameObject")
                 {
                     GameObject go = new GameObject(Unquote(tokens[1]), inScene);
@@ -84,21 +83,23 @@ namespace UnityEngine
             return roots.ToArray();
         }
 
-        private static List<string> Tokenize(string text)
+        /// <summary>
+        /// Splits at the separator where it stands outside quotes, parentheses and brackets.
+        /// </summary>
+        private static List<string> Split(string text, char separator)
         {
-            List<string> tokens = new List<string>();
-            StringBuilder current = new StringBuilder();
+            List<string> parts = new List<string>();
             int depth = 0;
             bool quoted = false;
-            for (int i = 0; i < text.Length; i++)
+            int start = 0;
+            for (int i = 0; i <= text.Length; i++)
             {
-                char ch = text[i];
-                if (quoted && ch == '\\' && i + 1 < text.Length)
+                char ch = i < text.Length ? text[i] : separator;
+                if (quoted && ch == '\\')
                 {
-                    current.Append(ch).Append(text[++i]);
-                    continue;
+                    i++;
                 }
-                if (ch == '"')
+                else if (ch == '"')
                 {
                     quoted = !quoted;
                 }
@@ -110,22 +111,17 @@ namespace UnityEngine
                 {
                     depth--;
                 }
-                if (ch == ' ' && !quoted && depth == 0)
+                else if (!quoted && depth == 0 && ch == separator)
                 {
-                    if (current.Length > 0)
+                    string part = text.Substring(start, i - start).Trim();
+                    if (part.Length > 0)
                     {
-                        tokens.Add(current.ToString());
-                        current.Clear();
+                        parts.Add(part);
                     }
-                    continue;
+                    start = i + 1;
                 }
-                current.Append(ch);
             }
-            if (current.Length > 0)
-            {
-                tokens.Add(current.ToString());
-            }
-            return tokens;
+            return parts;
         }
 
         private static string Unquote(string raw)
@@ -135,40 +131,6 @@ namespace UnityEngine
                 return raw.Substring(1, raw.Length - 2).Replace("\\\"", "\"").Replace("\\n", "\n").Replace("\\\\", "\\");
             }
             return raw;
-        }
-
-        private static List<string> SplitList(string inner)
-        {
-            List<string> items = new List<string>();
-            int depth = 0;
-            bool quoted = false;
-            int start = 0;
-            for (int i = 0; i < inner.Length; i++)
-            {
-                char ch = inner[i];
-                if (ch == '"')
-                {
-                    quoted = !quoted;
-                }
-                else if (!quoted && (ch == '(' || ch == '['))
-                {
-                    depth++;
-                }
-                else if (!quoted && (ch == ')' || ch == ']'))
-                {
-                    depth--;
-                }
-                else if (!quoted && depth == 0 && ch == ',')
-                {
-                    items.Add(inner.Substring(start, i - start).Trim());
-                    start = i + 1;
-                }
-            }
-            if (inner.Trim().Length > 0)
-            {
-                items.Add(inner.Substring(start).Trim());
-            }
-            return items;
         }
 
         internal static Type FindType(string name)
@@ -295,7 +257,7 @@ namespace UnityEngine
             {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                foreach (string item in SplitList(raw.Substring(1, raw.Length - 2)))
+                foreach (string item in Split(raw.Substring(1, raw.Length - 2), ','))
                 {
                     list.Add(Convert(item, element, names, file));
                 }
