@@ -247,8 +247,9 @@ public class UIHall : UIViewBase
             {
                 ShowNoNetTips();
             }
-            // On mobile data the theater is entered only after the user confirms in the prompt.
-            if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
+            // With no network the hall stays. On mobile data the theater is entered only after the
+            // user confirms in the prompt.
+            else if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
                 WifiTips.SetActive(true);
             }

@@ -79,6 +79,7 @@ namespace com.tencent.vrmovie
         public bool Load(string name, int seek, int type)
         {
             Reset();
+            mError = mErrorExtra = 0;
             if (string.IsNullOrEmpty(name))
             {
                 mState = ERROR;
@@ -107,7 +108,6 @@ namespace com.tencent.vrmovie
             mState = NOT_READY;
             mPreparing = false;
             mPosition = 0;
-            mError = mErrorExtra = 0;
         }
 
         public void Destroy()
