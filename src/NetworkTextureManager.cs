@@ -173,8 +173,8 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
 	}
 
 	/// <summary>
-	/// Any finished WWW is restarted on the new URL. Since the loop does not break, two idle slots
-	/// would both be reinitialised.
+	/// The first finished WWW is restarted on the new URL, so the other slot stays free for the next
+	/// one.
 	/// </summary>
 	protected WWW GetFreeWWW(string url)
 	{
@@ -187,6 +187,7 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
 			{
 				freeWWW = www;
 				www.InitWWW(url,null,null);
+				break;
 			}
 		}
 
