@@ -24,7 +24,7 @@ namespace UnityEngine
         // Unity's order: rotate about Z, then X, then Y (degrees).
         public static Quaternion Euler(float x, float y, float z)
         {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+            return AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, Vector3.forward);
         }
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
