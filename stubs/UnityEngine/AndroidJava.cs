@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal Type type;
         internal object instance;
@@ -92,10 +92,6 @@ namespace UnityEngine
             const BindingFlags flags = BindingFlags.Public | BindingFlags.Static;
             FieldInfo field = type.GetField(fieldName, flags);
             return Result<T>(field != null ? field.GetValue(null) : type.GetProperty(fieldName, flags).GetValue(null));
-        }
-
-        public void Dispose()
-        {
         }
     }
 
