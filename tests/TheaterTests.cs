@@ -99,7 +99,10 @@ namespace Tests
                 Assert.False(app.Shown("LockBtn"));
                 app.Do("wait 3");
                 Assert.True(app.Shown("LockBtn"));
-                app.Do("look VolumeUp\nwait 3.2");
+                app.Do("pause\nresume");
+                Assert.True(app.Shown("PlayBtn"));
+                Assert.Contains("ApplicationPause : True", app.Output);
+                app.Do("look PlayBtn\nwait 3.2\nlook VolumeUp\nwait 3.2");
                 Assert.Equal(0.6f, app.Get<Slider>("VolumeSlider").value, 4);
                 app.Do("look VolumeDown\nwait 3.2");
                 Assert.Equal(0.5f, app.Get<Slider>("VolumeSlider").value, 4);

@@ -12,7 +12,7 @@ namespace Player
     public class Session
     {
         public const string Help = "commands: look <object> | look <yaw> <pitch> | shake | back | drag <dx> <dy> | "
-            + "roll <x> | net none|wifi|carrier | intent <data> | press <button text> | wait <seconds> | show | quit";
+            + "roll <x> | net none|wifi|carrier | intent <data> | press <button text> | wait <seconds> | show | pause | resume | quit";
 
         private const string SingleEye = "single-eye mode: the head does not follow the pose; drag turns the view";
         private const float FrameTime = 1f / 60;
@@ -109,6 +109,11 @@ namespace Player
                         break;
                     case "show":
                         Show();
+                        break;
+                    case "pause":
+                    case "resume":
+                        Simulation.Pause(words[0] == "pause");
+                        Frame();
                         break;
                     case "quit":
                         quit = true;

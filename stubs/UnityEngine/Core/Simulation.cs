@@ -133,6 +133,20 @@ namespace UnityEngine
             pressedButton = text;
         }
 
+        /// <summary>
+        /// The phone sends the app to the background (true) or back (false): OnApplicationPause.
+        /// </summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in LiveBehaviours())
+            {
+                if (Runs(mb))
+                {
+                    Send(mb, "OnApplicationPause", paused);
+                }
+            }
+        }
+
         public static void Run(float seconds, bool realTime = false, float deltaTime = 1f / 60)
         {
             Stopwatch clock = Stopwatch.StartNew();
