@@ -312,11 +312,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = method.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb && message == "Start")
-                {
-                    StartCoroutine(mb, routine, null);
-                }
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
