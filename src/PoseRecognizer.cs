@@ -256,8 +256,9 @@ public class PoseRecognizer : MonoBehaviour
 
     /// <summary>
     /// Takes a new yaw baseline every 0.5 s and returns 0 on that frame. Returns 1 when yaw is more
-    /// than 30 degrees above the baseline and 2 when more than 30 below; either result forces a new
-    /// baseline on the next frame.
+    /// than 30 degrees above the baseline and 2 when more than 30 below, measured the short way round
+    /// so that a small turn across 0 stays small; either result forces a new baseline on the next
+    /// frame.
     /// </summary>
     private int CheckYaw()
     {
@@ -269,13 +270,13 @@ public class PoseRecognizer : MonoBehaviour
             return 0;
         }
 
-        if (mTrans.localEulerAngles.y - mYawOffset > mYawOffsetConst)
+        if (Mathf.DeltaAngle(mYawOffset, mTrans.localEulerAngles.y) > mYawOffsetConst)
         {
             mYawCheckTime = -1;
             return 1;
         }
 
-        if (mYawOffset - mTrans.localEulerAngles.y > mYawOffsetConst)
+        if (Mathf.DeltaAngle(mTrans.localEulerAngles.y, mYawOffset) > mYawOffsetConst)
         {
             mYawCheckTime = -1;
             return 2;

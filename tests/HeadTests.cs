@@ -65,6 +65,12 @@ namespace Tests
         {
             using (App app = Start())
             {
+                for (int i = 0; i < 3; i++)
+                {
+                    Hold(app, -2, 0, 9);
+                    Hold(app, 2, 0, 9);
+                }
+                Assert.Equal(0, shakes);
                 Hold(app, 0, 0, 30);
                 Hold(app, 25, 0, 9);
                 Hold(app, 0, 0, 9);
