@@ -128,8 +128,8 @@ public class AppMain:SingletonMonoBehaviour<AppMain>
     }
 
     /// <summary>
-    /// Only update_type 2 stops startup and shows UIVersion. A missing key, an unparsable value or
-    /// null text all go on to AfterVersionChecked.
+    /// Only update_type 2 stops startup and shows UIVersion. A missing key, an unparsable value, a
+    /// reply that is not JSON or null text all go on to AfterVersionChecked.
     /// </summary>
     private IEnumerator OnServerReply(string url)//应答
     {
@@ -139,9 +139,16 @@ public class AppMain:SingletonMonoBehaviour<AppMain>
         LogUtil.i(www.text);
         if (www.text != null)
         {
-            var jd = JsonMapper.ToObject(www.text);
+            JsonData jd = null;
+            try
+            {
+                jd = JsonMapper.ToObject(www.text);
+            }
+            catch (JsonException)
+            {
+            }
 
-            if (jd.ContainsKey("update_type"))
+            if (jd != null && jd.ContainsKey("update_type"))
             {
                 var flag = 0;
                 // A failed parse leaves flag at 0, which counts as no forced update.

@@ -1,5 +1,10 @@
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +52,33 @@ namespace Tests
                 app.Do("wait 1");
                 Assert.False(app.Shown("QuitBtn"));
                 Assert.Contains("MTA LaunchApp", app.Output);
+                Assert.True(ModuleMgr.Instance.IsCurModule<InitModule>());
+            }
+        }
+
+        [Fact]
+        public void AVersionReplyThatIsNotJsonStartsTheApp()
+        {
+            using (App app = new App())
+            {
+                // A page in place of the version server, as a portal or a proxy error gives.
+                TcpListener page = new TcpListener(IPAddress.Loopback, 0);
+                page.Start();
+                Simulation.WwwProxy = "http://127.0.0.1:" + ((IPEndPoint)page.LocalEndpoint).Port;
+                Task.Run(() =>
+                {
+                    using (TcpClient client = page.AcceptTcpClient())
+                    {
+                        StreamReader reader = new StreamReader(client.GetStream());
+                        while (!string.IsNullOrEmpty(reader.ReadLine()))
+                        {
+                        }
+                        client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 6\r\nConnection: close\r\n\r\n<html>"));
+                    }
+                });
+                app.Do("wait 1");
+                page.Stop();
+                Assert.Contains("I/LogUtil-Unity: <html>", app.Output);
                 Assert.True(ModuleMgr.Instance.IsCurModule<InitModule>());
             }
         }
