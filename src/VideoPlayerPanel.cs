@@ -294,6 +294,8 @@ public class VideoPlayerPanel : MonoBehaviour
         mOverBackBtn.OnActivatedEvent += OnVideoOverReturned;
         SingletonMonoBehaviour<UIMgr>.Instance.mReturnBtn.OnActivatedEvent += OnNormalReturned;
         mVideoData = sp;
+        // Forward and Back read the new video's duration again.
+        miDuration = -1;
         ScreenBase _videoPlayer = null;//播放器Ctrl对象
         // This is a separate if, and the VRPlayer test below starts its own chain. A scene string
         // matching none of these, or 3DUDPlayer, leaves _videoPlayer null, so nothing is loaded.
@@ -488,7 +490,7 @@ public class VideoPlayerPanel : MonoBehaviour
     /// </summary>
     public void Forward()
     {
-        int nCurPos = mMediaPlayer.GetCurrentSeekPercent();
+        int nCurPos = mMediaPlayer.GetSeekPosition();
         if (miDuration < 0)
         {
             miDuration = mMediaPlayer.GetDuration();
@@ -504,7 +506,7 @@ public class VideoPlayerPanel : MonoBehaviour
     /// </summary>
     public void Back()
     {
-        int nCurPos = mMediaPlayer.GetCurrentSeekPercent();
+        int nCurPos = mMediaPlayer.GetSeekPosition();
         if (miDuration < 0)
         {
             miDuration = mMediaPlayer.GetDuration();

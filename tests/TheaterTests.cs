@@ -162,6 +162,20 @@ namespace Tests
                     Assert.Equal("44:56", Label(app, "ProgressPreview"));
                     app.Do("wait 2.2");
                     Assert.Equal("44:56/02:00:00", Label(app, "ProgressLabel"));
+                    // Nothing calls the panel's ten-second skips; they are taken as they are.
+                    VideoPlayerPanel panel = UnityEngine.Object.FindObjectOfType<VideoPlayerPanel>();
+                    panel.Forward();
+                    app.Do("wait 0.1");
+                    Assert.Equal("45:06/02:00:00", Label(app, "ProgressLabel"));
+                    panel.Back();
+                    app.Do("wait 0.1");
+                    Assert.Equal("44:56/02:00:00", Label(app, "ProgressLabel"));
+                    Environment.SetEnvironmentVariable("MOVIE_DURATION_MS", "15000");
+                    // Six seconds into a second, 15 s video, ten seconds on would pass its end.
+                    app.Do("look 180 0\nintent video_id=v8&action=1&play_type=0&scene_type=0\nwait 9");
+                    panel.Forward();
+                    app.Do("wait 0.1");
+                    Assert.StartsWith("00:0", Label(app, "ProgressLabel"));
                 }
             }
             finally
