@@ -30,7 +30,7 @@ public class AutoTrigger : MonoBehaviour
         if ((Cardboard.SDK.Triggered && active) || (active && Time.time > delay))
         {
             delay = Time.time + 2f;
+            cd.Recenter();
         }
-        cd.Recenter();
     }
 }

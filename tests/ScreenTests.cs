@@ -78,14 +78,17 @@ namespace Tests
         }
 
         [Fact]
-        public void AutoTriggerIsGreenWhileGazed()
+        public void AutoTriggerIsGreenWhileGazedAndRecentresAfterTwoSeconds()
         {
             using (App app = new App("AutoTrigger"))
             {
-                app.Do("look Trigger\nwait 0.1");
-                Assert.Equal(Color.green, app.Get<Renderer>("Trigger").material.color);
-                app.Do("look 60 0\nwait 0.1");
+                app.Do("look 0 60\nwait 0.1");
                 Assert.Equal(Color.red, app.Get<Renderer>("Trigger").material.color);
+                app.Do("look 5 0\nwait 1.9");
+                Assert.Equal(Color.green, app.Get<Renderer>("Trigger").material.color);
+                Assert.InRange(app.Object("Head").transform.forward.x, 0.08f, 0.09f);
+                app.Do("wait 0.2");
+                Assert.Equal(0f, app.Object("Head").transform.forward.x, 4);
             }
         }
 
