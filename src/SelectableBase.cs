@@ -15,7 +15,7 @@ public class SelectableBase : MonoBehaviour
             return mCanActivate; 
         } 
         set { 
-            mCanActivate = true;
+            mCanActivate = value;
         }
     }
 
@@ -95,9 +95,9 @@ public class SelectableBase : MonoBehaviour
         mIsTriggered = true;
         if (zoomWhenSelect)
         {
-            // Scales from the current size, so only the reset in OnSelectorLeaved keeps repeated
-            // selections from compounding to 1.69 and beyond.
-            transform.localScale = transform.localScale * zoomValue;
+            // Scales from the size captured in Start, so a selection that was never unselected
+            // does not compound to 1.69 and beyond.
+            transform.localScale = rawScale * zoomValue;
         }
         if (null != OnSelectedEvent)
             OnSelectedEvent(this);
