@@ -178,6 +178,7 @@ public class UIMgr : SingletonMonoBehaviour<UIMgr>
         }
 
         ui.Show();
+        mCurShowUI = ui;
         OnUIOpened(ui);
 
         return ui;
