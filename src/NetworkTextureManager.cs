@@ -244,12 +244,13 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
 
 				// Success requires headers, a positive Content-Length, no error, a texture, and a
 				// content type that is not GIF. A missing or unparsable length counts as failure.
+				// WWW.texture makes a new texture on each read, so it is read once, last.
+				Texture2D tex = null;
 				if(headers != null && size > 0 &&
 				   string.IsNullOrEmpty(www.error) &&
-				   www.texture != null && 
-				   !(HEADERVALUE_GIF.Equals(contentType)))
+				   !(HEADERVALUE_GIF.Equals(contentType)) &&
+				   (tex = www.texture) != null)
 				{
-					Texture2D tex = www.texture;
 					SetCache(url,tex);
 					DoCallbacks(data,true,tex,headers);
 				}
