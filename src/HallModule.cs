@@ -147,6 +147,9 @@ public class HallModule : ModuleBase
         SingletonMonoBehaviour<UIMgr>.Instance.CloseUI<UIHall>();
         SingletonMonoBehaviour<PrefabMgr>.Instance.mSkyEffect.SetActive(false);
         StopCoroutine("CheckIntentCo");
+        // The wait for a network, the fetch retries and the image downloads end with the hall too;
+        // OnEnter starts a new fetch.
+        StopAllCoroutines();
     }
     public override void OnFadeOutFinished()
     {
