@@ -211,14 +211,14 @@ public class AppMain:SingletonMonoBehaviour<AppMain>
     private void GetGuideSwitchValue()
     {
         // GetInt yields 0 when the key is absent, so a first run starts the guide at step 0.
-        // Stored values of 6 or more turn the guide off.
-        int currentstatu = PlayerPrefs.GetInt("key_guidestate");
+        // Stored values of FinishedStep or more turn the guide off.
+        int currentstatu = PlayerPrefs.GetInt(GuideModule.KeyGuideState);
         GuideModule module = SingletonMonoBehaviour<ModuleMgr>.Instance.gameObject.GetComponent<GuideModule>();
         if (module != null)
         {
             module.CurrentStep = (GuideState) currentstatu;
         }
-        if (currentstatu < 6)
+        if (currentstatu < (int) GuideState.FinishedStep)
         {
             mGuideSwitch = true;
         }

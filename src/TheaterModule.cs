@@ -163,11 +163,11 @@ public class TheaterModule : ModuleBase
     }
 
     /// <summary>
-    /// A head shake toggles the player controls. Play type 1 ignores shakes.
+    /// A head shake toggles the player controls. A live video ignores shakes.
     /// </summary>
     private void OnShakeHead()
     {
-        if (mUITheater.MVideoData.m_PlayType == 1)
+        if (mUITheater.MVideoData.m_PlayType == SceneParameter.PLAYER_LIVING)
         {
             return;
         }
