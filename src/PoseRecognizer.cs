@@ -14,7 +14,7 @@ public class PoseRecognizer : MonoBehaviour
     private const float mShakeHeadCheckTimeConst = 2;//用来检测是否延时
 
     private int mShakeHeadCount = 0;
-    private float mShakeHeadCheckTime = 2;
+    private float mShakeHeadCheckTime = mShakeHeadCheckTimeConst;
 
     private int mLastYaw = 0;
 
@@ -79,8 +79,7 @@ public class PoseRecognizer : MonoBehaviour
             pitch = -(360 - pitch);
         }
 
-        var oldPitch = _LastPitch;
-        var deltaPitch = pitch - oldPitch;
+        var deltaPitch = pitch - _LastPitch;
         // Pitch is summed with its sign flipped. Only that sign decides firstup.
         _Acc -= deltaPitch;
 
@@ -93,8 +92,7 @@ public class PoseRecognizer : MonoBehaviour
             yaw = -(360 - yaw);
         }
 
-        var oldYaw = _LastYaw;
-        var deltaYaw = yaw - oldYaw;
+        var deltaYaw = yaw - _LastYaw;
         _AccYaw += deltaYaw;
 
 
