@@ -204,7 +204,6 @@ public class HallModule : ModuleBase
         LogUtil.i("size: " + size);
         for (int i = 0; i < size; i++)
         {
-            var node = dataArr[i];
             SceneParameter scene = new SceneParameter();
             scene.m_ItemIndex = dataArr[i]["c_index"].AsInt;
             scene.m_PicUrl = dataArr[i]["c_pic_adr"];
