@@ -91,7 +91,7 @@ public class VideoPlayerPanel : MonoBehaviour
         mCheckedList.Clear();
         // Inactive children are included, so controls under a hidden main node still count as
         // activity for the fade check.
-        SelectableBase[] sbs = base.gameObject.GetComponentsInChildren<SelectableBase>(true); for (int i = 0; i < sbs.Length; i++) { mCheckedList.Add(sbs[i]); }
+        mCheckedList.AddRange(gameObject.GetComponentsInChildren<SelectableBase>(true));
         mFadeOutTime = mFadeOutTimeConst;
         GlobalEventMgr.Instance.AddListener<string>(GlobalEventList.PluginEvent_Buffering, OnBuffering);
 
