@@ -336,15 +336,15 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
 	protected int GetHeaderInt(string key,Dictionary<string,string> headers)
 	{
 		int result = 0;
-		string result2 = null;
+		string value = null;
 		if(headers != null && headers.ContainsKey(key))
 		{
-			result2 = headers[key];
+			value = headers[key];
 		}
 
-		if(result2 != null)
+		if(value != null)
 		{
-			int.TryParse(result2,out result);
+			int.TryParse(value,out result);
 		}
 
 		return result;
