@@ -33,7 +33,7 @@ public static class UnixTime
     {
         // Seconds are read as a time of day, e.g. 3725 gives "01:02:05". Whole days drop out:
         // 90000 gives "01:00:00".
-        return Convert.ToDateTime(new DateTime(time * 10000000L)).ToString("HH:mm:ss");
+        return new DateTime(time * 10000000L).ToString("HH:mm:ss");
     }
 
     public static string ConvertoStringTime(int time, TimeType type)
@@ -45,11 +45,11 @@ public static class UnixTime
         else if(type == TimeType.Minute)
         {
             // Hours are not shown, so 3725 gives "02:05".
-            return Convert.ToDateTime(new DateTime(time * 10000000L)).ToString("mm:ss");
+            return new DateTime(time * 10000000L).ToString("mm:ss");
         }
         else
         {
-            return Convert.ToDateTime(new DateTime(time * 10000000L)).ToString("ss");
+            return new DateTime(time * 10000000L).ToString("ss");
         }
     }
 }
