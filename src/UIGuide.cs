@@ -25,7 +25,7 @@ public class UIGuide : UIViewBase
 
     public override void OnShow()
     {
-        this.mStep1Button.OnActivatedEvent += new Action<SelectableBase>(this.OnStep1Button);
+        this.mStep1Button.OnActivatedEvent += this.OnStep1Button;
         GameObject _obj = UnityEngine.Object.Instantiate(SingletonMonoBehaviour<PrefabMgr>.Instance.mObjVideoPlayerPanel) as GameObject;
         _obj.transform.SetParent(base.transform);
         this.mVideoPlayerPanel = _obj.GetComponentInChildren<VideoPlayerPanel>();
@@ -35,8 +35,8 @@ public class UIGuide : UIViewBase
 
     public override void OnHide()
     {
-        // Removing a new delegate works because C# delegates compare by target and method.
-        this.mStep1Button.OnActivatedEvent -= new Action<SelectableBase>(this.OnStep1Button);
+        // Removing works because C# delegates compare by target and method.
+        this.mStep1Button.OnActivatedEvent -= this.OnStep1Button;
         // UnLoad runs first so the handlers on the shared return button are detached before the
         // panel is destroyed.
         this.mVideoPlayerPanel.UnLoad();
