@@ -31,7 +31,7 @@ public class Selector : MonoBehaviour {
     {
         mIsShow = true;
         // Only colliders on the UI layer can be gazed at.
-        mLayeMask = (LayerMask)(1 << LayerMask.NameToLayer("UI"));
+        mLayeMask = 1 << LayerMask.NameToLayer("UI");
         mOnButton = false;
         mTrans = transform;
         mRenderer = GetComponent<Renderer>();
